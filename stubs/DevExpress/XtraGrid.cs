@@ -16,7 +16,7 @@ namespace DevExpress.XtraGrid
 {
     public class GridControl : Control, ISupportInitialize
     {
-        internal readonly DataGridView Grid = new DataGridView
+        internal readonly ValidatingDataGridView Grid = new ValidatingDataGridView
         {
             Dock = DockStyle.Fill,
             AutoGenerateColumns = false,
@@ -46,6 +46,19 @@ namespace DevExpress.XtraGrid
         public void BeginInit() { }
 
         public void EndInit() { }
+    }
+
+    /// <summary>A DataGridView that posts the editor and asks LeavingRow before the focus leaves a row; Mono raises no RowValidating.</summary>
+    internal class ValidatingDataGridView : DataGridView
+    {
+        internal Func<bool> LeavingRow;
+
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            if (LeavingRow != null && rowIndex >= 0 && CurrentCellAddress.Y >= 0 && rowIndex != CurrentCellAddress.Y && (!EndEdit() || !LeavingRow()))
+                return false;
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+        }
     }
 }
 
@@ -226,7 +239,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridView : BaseView
     {
-        private DataGridView grid;
+        private ValidatingDataGridView grid;
         private int focusedRowHandle = -1;
 
         public GridView()
@@ -266,7 +279,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CurrentCellChanged += (s, e) => OnFocusedRowChanged();
             grid.CellBeginEdit += (s, e) => e.Cancel = !OptionsBehavior.Editable || !((GridColumn)grid.Columns[e.ColumnIndex].Tag).OptionsColumn.AllowEdit;
             grid.CellValidating += Grid_CellValidating;
-            grid.RowValidating += (s, e) => e.Cancel = OptionsBehavior.Editable && !IsEmpty(RowOf(e.RowIndex)) && !ValidateFocusedRow();
+            grid.LeavingRow = () => !OptionsBehavior.Editable || IsEmpty(RowOf(grid.CurrentCellAddress.Y)) || ValidateFocusedRow();
             grid.CellValueChanged += (s, e) => ((e.ColumnIndex < 0 ? null : (GridColumn)grid.Columns[e.ColumnIndex].Tag)?.ColumnEdit as RepositoryItemComboBox)?.RaiseSelectedValueChanged();
             grid.CellFormatting += Grid_CellFormatting;
             grid.DataError += (s, e) => e.ThrowException = false;
@@ -332,7 +345,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private static bool IsEmpty(DataRowView row)
         {
-            return row == null || row.Row.ItemArray.All(v => Convert.ToString(v) == "");
+            return row == null || (row.Row.RowState & (DataRowState.Deleted | DataRowState.Detached)) != 0 || row.Row.ItemArray.All(v => Convert.ToString(v) == "");
         }
 
         private DataRowView RowOf(int rowHandle)
@@ -412,7 +425,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Posts the focused row to the data source, after ValidateRow.</summary>
         public bool UpdateCurrentRow()
         {
-            if (grid.CurrentRow == null || RowOf(grid.CurrentRow.Index) == null || !ValidateFocusedRow())
+            if (grid.CurrentRow == null || IsEmpty(RowOf(grid.CurrentRow.Index)) || !ValidateFocusedRow())
                 return false;
             grid.BindingContext[grid.DataSource].EndCurrentEdit();
             return true;

@@ -14,7 +14,7 @@ namespace Torvoza.Controls
         private readonly TextBox txtFileName = new TextBox { Location = new Point(80, 12), Width = 300 };
         private readonly ComboBox cbFormatString = new ComboBox { Location = new Point(80, 44), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly RadioButton rbAppend = new RadioButton { Text = "追加", Location = new Point(80, 76), AutoSize = true, Checked = true };
-        private readonly RadioButton rbOverwrite = new RadioButton { Text = "覆盖", Location = new Point(160, 76), AutoSize = true };
+        private readonly RadioButton rbOverwrite = new RadioButton { Text = "覆盖", Location = new Point(180, 76), AutoSize = true };
 
         public FormImport(string importName, string templateFile, string templateSaveName)
         {
@@ -109,14 +109,17 @@ namespace Torvoza.Controls
             Text = LanguageManager.GetLanguage("", "", "导入错误信息");
             ClientSize = new Size(760, 400);
             StartPosition = FormStartPosition.CenterParent;
+            var close = new Button { Text = "关闭", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
             Controls.Add(new DataGridView
             {
                 Dock = DockStyle.Fill,
                 DataSource = errorTable,
                 ReadOnly = true,
                 AllowUserToAddRows = false,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells,
+                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
             });
+            Controls.Add(close);
+            CancelButton = close;
         }
     }
 }

@@ -48,10 +48,18 @@ namespace DevExpress.XtraGrid
         public void EndInit() { }
     }
 
-    /// <summary>A DataGridView that posts the editor and asks LeavingRow before the focus leaves a row; Mono raises no RowValidating.</summary>
+    /// <summary>A DataGridView that posts the editor and asks LeavingRow before the focus leaves a row (Mono raises no RowValidating),
+    /// and hands the keys that it processes to KeyPressed first (Mono raises no KeyDown for them).</summary>
     internal class ValidatingDataGridView : DataGridView
     {
         internal Func<bool> LeavingRow;
+        internal KeyEventHandler KeyPressed;
+
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            KeyPressed?.Invoke(this, e);
+            return e.Handled || base.ProcessDataGridViewKey(e);
+        }
 
         protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
         {
@@ -275,7 +283,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal override void Attach(GridControl control)
         {
             grid = control.Grid;
-            grid.EditMode = OptionsBehavior.EditorShowMode == EditorShowMode.Click ? DataGridViewEditMode.EditOnEnter : DataGridViewEditMode.EditOnKeystrokeOrF2;
+            grid.CellClick += (s, e) =>
+            {
+                if (OptionsBehavior.EditorShowMode == EditorShowMode.Click && e.ColumnIndex >= 0 && e.RowIndex >= 0)
+                    grid.BeginEdit(true);
+            };
             grid.CurrentCellChanged += (s, e) => OnFocusedRowChanged();
             grid.CellBeginEdit += (s, e) => e.Cancel = !OptionsBehavior.Editable || !((GridColumn)grid.Columns[e.ColumnIndex].Tag).OptionsColumn.AllowEdit;
             grid.CellValidating += Grid_CellValidating;
@@ -283,7 +295,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellValueChanged += (s, e) => ((e.ColumnIndex < 0 ? null : (GridColumn)grid.Columns[e.ColumnIndex].Tag)?.ColumnEdit as RepositoryItemComboBox)?.RaiseSelectedValueChanged();
             grid.CellFormatting += Grid_CellFormatting;
             grid.DataError += (s, e) => e.ThrowException = false;
-            grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
+            grid.KeyPressed = (s, e) => KeyDown?.Invoke(this, e);
             ApplyEditable();
         }
 
@@ -334,12 +346,16 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.Invalidate();
         }
 
-        /// <summary>While the view is editable with a new item row, an empty row stands at the bottom for the next entry.
-        /// (Windows Forms' own row for new entries is not used: Mono loses what is typed into it.)</summary>
+        /// <summary>While the view is editable with a new item row, one empty row stands at the bottom for the next entry; an empty
+        /// row that a change of the data left above it goes. (Windows Forms' own row for new entries is not used: Mono loses what is typed into it.)</summary>
         private void EnsureNewItemRow()
         {
-            if (OptionsBehavior.Editable && OptionsView.NewItemRowPosition != NewItemRowPosition.None && grid.DataSource is DataTable table
-                && (grid.Rows.Count == 0 || !IsEmpty(RowOf(grid.Rows.Count - 1))))
+            if (!OptionsBehavior.Editable || OptionsView.NewItemRowPosition == NewItemRowPosition.None || !(grid.DataSource is DataTable table))
+                return;
+            for (int i = grid.Rows.Count - 2; i >= 0; i--)
+                if (i != FocusedRowHandle && IsEmpty(RowOf(i)))
+                    table.Rows.Remove(RowOf(i).Row);
+            if (grid.Rows.Count == 0 || !IsEmpty(RowOf(grid.Rows.Count - 1)))
                 table.Rows.Add(table.NewRow());
         }
 

@@ -99,7 +99,7 @@ namespace Torvoza.Eip.Tests
             Open();
             Click("编辑");
             Focus(1, "Brand");
-            MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo keyDown = typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
 
             Answer(() => keyDown.Invoke(Grid, new object[] { new KeyEventArgs(Keys.Delete) }), f => Press(f, "No"));
             Assert.Equal(3, Grid.Rows.Count);

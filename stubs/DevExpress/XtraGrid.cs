@@ -249,6 +249,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         private ValidatingDataGridView grid;
         private int focusedRowHandle = -1;
+        private bool ensurePending;
 
         public GridView()
         {
@@ -323,8 +324,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (dataSource != null)
                 ((CurrencyManager)grid.BindingContext[dataSource]).ListChanged += (s, e) =>
                 {
-                    if (grid.IsHandleCreated)
-                        grid.BeginInvoke(new Action(EnsureNewItemRow));
+                    if (!grid.IsHandleCreated || ensurePending)
+                        return;
+                    ensurePending = true;
+                    grid.BeginInvoke(new Action(() =>
+                    {
+                        ensurePending = false;
+                        EnsureNewItemRow();
+                    }));
                 };
             DataSourceChanged?.Invoke(this, EventArgs.Empty);
         }

@@ -15,6 +15,7 @@ namespace Torvoza.Eip.Tests
                 Rules.Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray.Take(6))));
             Assert.Equal(new[] { "店铺编号", "店铺简称", "品牌", "类别", "尺码类别", "S", "M", "L", "XL" },
                 Grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText));
+            Assert.Equal("", Grid["S3", 0].FormattedValue);
             Assert.Equal(new object[] { "TV", "TZ" }, ((DataGridViewComboBoxColumn)Grid.Columns["Brand"]).Items.Cast<object>());
             Assert.Equal(new object[] { "T恤", "裤子" }, ((DataGridViewComboBoxColumn)Grid.Columns["Category"]).Items.Cast<object>());
             Assert.Equal(2, ((System.Data.DataTable)((DataGridViewComboBoxColumn)Grid.Columns["Size_Class"]).DataSource).Rows.Count);

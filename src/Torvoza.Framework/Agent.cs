@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
@@ -22,6 +23,12 @@ namespace Torvoza.Fgs.Agent
             for (int i = 0; i < args.Length; i++)
                 command.Parameters.AddWithValue("p" + i, args[i] ?? System.DBNull.Value);
             return command;
+        }
+
+        /// <summary>The quoted, comma-separated column names.</summary>
+        internal static string Columns(IEnumerable<string> fields)
+        {
+            return string.Join(",", fields.Select(f => "\"" + f.Trim() + "\""));
         }
 
         internal static DataSet Query(string sql, params object[] args)
@@ -59,22 +66,22 @@ namespace Torvoza.Fgs.Agent
         /// <summary>The given comma-separated fields of one customer; no row when it is unknown.</summary>
         public static DataTable SelectData(string customerId, string fields)
         {
-            string columns = string.Join(",", fields.Split(',').Select(f => "\"" + f.Trim() + "\""));
-            return Database.Query("SELECT " + columns + " FROM customer WHERE \"Customer_ID\" = @p0", customerId).Tables[0];
+            return Database.Query("SELECT " + Database.Columns(fields.Split(',')) + " FROM customer WHERE \"Customer_ID\" = @p0", customerId).Tables[0];
         }
     }
 
     public static class SortingByPartRulesDetail
     {
-        private static string SizeColumns()
+        /// <summary>S1..Sn, n being the number of size columns.</summary>
+        private static IEnumerable<string> SizeFields()
         {
-            return string.Join(",", Enumerable.Range(1, Generic.GetMaxSizeCount()).Select(i => "\"S" + i + "\""));
+            return Enumerable.Range(1, Generic.GetMaxSizeCount()).Select(i => "S" + i);
         }
 
         /// <summary>Tables[0]: every rule with its customer's abbreviation.</summary>
         public static DataSet SelectAll()
         {
-            return Database.Query("SELECT r.\"Customer_ID\", c.\"Abbrev\" AS \"CustomerAbbrev\", r.\"Brand\", r.\"Category\", r.\"Size_Class\", " + SizeColumns() +
+            return Database.Query("SELECT r.\"Customer_ID\", c.\"Abbrev\" AS \"CustomerAbbrev\", r.\"Brand\", r.\"Category\", r.\"Size_Class\", " + Database.Columns(SizeFields()) +
                 " FROM sortingbypartrulesdetail r LEFT JOIN customer c ON c.\"Customer_ID\" = r.\"Customer_ID\"" +
                 " ORDER BY r.\"Customer_ID\", r.\"Brand\", r.\"Category\", r.\"Size_Class\"");
         }
@@ -82,10 +89,8 @@ namespace Torvoza.Fgs.Agent
         /// <summary>In one transaction the stored rules become the rows of ds.Tables[0] that are not deleted.</summary>
         public static void Save(DataSet ds, string userId)
         {
-            int maxSizeCount = Generic.GetMaxSizeCount();
-            string[] fields = new[] { "Customer_ID", "Brand", "Category", "Size_Class" }
-                .Concat(Enumerable.Range(1, maxSizeCount).Select(i => "S" + i)).ToArray();
-            string insert = "INSERT INTO sortingbypartrulesdetail (" + string.Join(",", fields.Select(f => "\"" + f + "\"")) +
+            string[] fields = new[] { "Customer_ID", "Brand", "Category", "Size_Class" }.Concat(SizeFields()).ToArray();
+            string insert = "INSERT INTO sortingbypartrulesdetail (" + Database.Columns(fields) +
                 ", \"Modifier\", \"ModifyTime\") VALUES (" + string.Join(",", fields.Select((f, i) => "@p" + i)) + ", @p" + fields.Length + ", now())";
             using (NpgsqlConnection connection = Database.Open())
             using (NpgsqlTransaction transaction = connection.BeginTransaction())

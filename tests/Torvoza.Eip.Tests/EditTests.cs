@@ -1,6 +1,5 @@
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -98,12 +97,10 @@ namespace Torvoza.Eip.Tests
         {
             Open();
             Click("编辑");
-            Focus(1, "Brand");
-            MethodInfo keyDown = typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
 
-            Answer(() => keyDown.Invoke(Grid, new object[] { new KeyEventArgs(Keys.Delete) }), f => Press(f, "No"));
+            Delete(1, "No");
             Assert.Equal(3, Grid.Rows.Count);
-            Answer(() => keyDown.Invoke(Grid, new object[] { new KeyEventArgs(Keys.Delete) }), f => Press(f, "Yes"));
+            Delete(1);
             Assert.Equal(2, Grid.Rows.Count);
             Click("保存");
 

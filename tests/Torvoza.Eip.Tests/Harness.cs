@@ -76,6 +76,14 @@ namespace Torvoza.Eip.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Presses Delete on a row, as a user does, and answers the question with Yes or No.</summary>
+        protected void Delete(int row, string answer = "Yes")
+        {
+            Focus(row, "Brand");
+            MethodInfo keyDown = typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            Answer(() => keyDown.Invoke(Grid, new object[] { new KeyEventArgs(Keys.Delete) }), f => Press(f, answer));
+        }
+
         protected static IEnumerable<Control> All(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));

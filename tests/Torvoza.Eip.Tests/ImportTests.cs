@@ -22,10 +22,12 @@ namespace Torvoza.Eip.Tests
         }
 
         /// <summary>编辑, then 导入 of the file with these choices; the error window's rows are kept. Returns what the windows said.</summary>
-        private List<string> Import(string file, string separator = "Tab", bool overwrite = false)
+        private List<string> Import(string file, string separator = "Tab", bool overwrite = false, int deleted = -1)
         {
             Open();
             Click("编辑");
+            if (deleted >= 0)
+                Delete(deleted);
             return Click("导入", dialog =>
             {
                 All(dialog).OfType<TextBox>().Single().Text = file;
@@ -46,7 +48,7 @@ namespace Torvoza.Eip.Tests
         }
 
         [Fact]
-        public void AnAppendedWorkbookIsMergedByRuleAndItsBadRowsAreListed()
+        public void AnAppendedWorkbookIsMergedByRuleAndItsBadOrExistingRowsAreListed()
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xls");
             var workbook = new HSSFWorkbook();
@@ -57,11 +59,12 @@ namespace Torvoza.Eip.Tests
                 new[] { "C003", "TV", "T恤", "上衣", "M", "5" },
                 new[] { "C003", "TV", "T恤", "上衣", "L", "6" },
                 new[] { "C001", "TV", "T恤", "上衣", "L", "7" },
+                new[] { "C002", "TZ", "裤子", "裤码", "28", "3" },
                 new[] { "", "TV", "T恤", "上衣", "L", "7" },
                 new[] { "C003", "TV", "T恤", "童装", "M", "1" },
                 new[] { "C003", "TV", "鞋", "上衣", "M", "1" },
                 new[] { "C003", "XX", "T恤", "上衣", "M", "1" },
-                new[] { "C003", "TV", "T恤", "上衣", "XXL", "1" },
+                new[] { "C002", "TV", "T恤", "上衣", "XXL", "1" },
             };
             for (int i = 0; i < rows.Length; i++)
             {
@@ -73,10 +76,10 @@ namespace Torvoza.Eip.Tests
             using (FileStream stream = File.Create(file))
                 workbook.Write(stream);
 
-            Assert.Equal(new[] { "导入", "导入错误信息", "导入成功！\r\n" }, Import(file));
+            Assert.Equal(new[] { "导入", "导入错误信息", "导入成功！\r\n" }, Import(file, deleted: 0));
 
-            Assert.Equal("C001 北京西单店 1 2 7 1; C002 上海南京路店 3 0 2 0; C003 广州天河店  5 6 ", Grid("Customer_ID CustomerAbbrev S1 S2 S3 S4"));
-            Assert.Equal(new[] { "店铺编号不能为空", "尺码类别不存在", "类别不存在", "品牌不存在", "尺码不存在" },
+            Assert.Equal("C002 上海南京路店 3 0 2 0; C003 广州天河店  5 6 ; C001 北京西单店   7 ", Grid("Customer_ID CustomerAbbrev S1 S2 S3 S4"));
+            Assert.Equal(new[] { "该分货规则已存在", "店铺编号不能为空", "尺码类别不存在", "类别不存在", "品牌不存在", "尺码不存在" },
                 errors.Rows.Cast<DataRow>().Select(r => r["错误信息"]));
             Assert.Equal("导入", Sql("SELECT \"Operation\" FROM operatelog").Rows[0][0]);
         }

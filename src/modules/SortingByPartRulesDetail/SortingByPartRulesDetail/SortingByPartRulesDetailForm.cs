@@ -107,7 +107,7 @@ namespace Torvoza.Eip
             dt.Columns.Add("尺码");
             dt.Columns.Add("数量");
 
-            ((DataTable)dgSortingByPartRulesDetail.DataSource).AsEnumerable().ToList().ForEach(r =>
+            ((DataTable)dgSortingByPartRulesDetail.DataSource).Select().ToList().ForEach(r =>
             {
                 for (int i = 1; i < maxSize + 1; i++)
                 {
@@ -319,12 +319,13 @@ namespace Torvoza.Eip
                     //首先追加模式,就进行数据存在性验证(覆盖模式无此验证)
                     if (importType == 0)
                     {
-                        if (dtSource.AsEnumerable().Where(r =>
+                        DataRow[] sizeRows = dtSize.Select(string.Format(" Size_Class='{0}' AND Size = '{1}'", dr["尺码类别"].ToString().Replace("'", "''"), dr["尺码"].ToString().Replace("'", "''")));
+                        if (dtSource.Select().Where(r =>
                                 ConvertService.ConvertToString(r["Customer_ID"]) == ConvertService.ConvertToString(dr["店铺编号"]) &&
                                 ConvertService.ConvertToString(r["Brand"]) == ConvertService.ConvertToString(dr["品牌"]) &&
                                 ConvertService.ConvertToString(r["Category"]) == ConvertService.ConvertToString(dr["类别"]) &&
                                 ConvertService.ConvertToString(r["Size_Class"]) == ConvertService.ConvertToString(dr["尺码类别"]) &&
-                                ConvertService.ConvertToString(ConvertService.ConvertToString(dr["尺码"])) == ConvertService.ConvertToString(dr["数量"])
+                                sizeRows.Length > 0 && ConvertService.ConvertToString(r[ConvertService.ConvertToString(sizeRows[0]["FieldName"])]) == ConvertService.ConvertToString(dr["数量"])
                             ).Count() > 0)
                         {
                             AddErrorRow(dtError, dr, "该分货规则已存在");
@@ -385,7 +386,6 @@ namespace Torvoza.Eip
                             drNew["Brand"] = ConvertService.ConvertToString(dr["品牌"]);
                             drNew["Category"] = ConvertService.ConvertToString(dr["类别"]);
                             drNew["Size_Class"] = ConvertService.ConvertToString(dr["尺码类别"]);                           
-                            dtImport.Rows.Add(drNew);
                         }
 
                         string column = string.Empty;
@@ -394,6 +394,8 @@ namespace Torvoza.Eip
                         if(rows!=null && rows.Count() > 0)
                         {                            
                             column = rows[0]["FieldName"].ToString();
+                            if (drNew.RowState == DataRowState.Detached) //新规则行有了尺码才加入
+                                dtImport.Rows.Add(drNew);
                             drNew[ConvertService.ConvertToString(column)] = ConvertService.ConvertToString(dr["数量"]);
                         }
                         else
@@ -415,14 +417,14 @@ namespace Torvoza.Eip
                         dtSource.Clear();
                     }
 
-                    if (dtSource != null && dtSource.Rows.Count > 0 && ConvertService.ConvertToString(dtSource.Rows[0]["Customer_ID"]).Trim().Length.Equals(0))
+                    if (dtSource != null && dtSource.Rows.Count > 0 && dtSource.Rows[0].RowState != DataRowState.Deleted && ConvertService.ConvertToString(dtSource.Rows[0]["Customer_ID"]).Trim().Length.Equals(0))
                     {
                         dtSource.Rows.Remove(dtSource.Rows[0]);
                     }
 
                     dtImport.AsEnumerable().ToList().ForEach(r =>
                     {
-                        IEnumerable<DataRow> drs = dtSource.AsEnumerable().Where(dr=>
+                        IEnumerable<DataRow> drs = dtSource.Select().Where(dr=>
                              ConvertService.ConvertToString(dr["Customer_ID"]) == ConvertService.ConvertToString(r["Customer_ID"]) &&
                              ConvertService.ConvertToString(dr["Brand"]) == ConvertService.ConvertToString(r["Brand"]) &&
                              ConvertService.ConvertToString(dr["Category"]) == ConvertService.ConvertToString(r["Category"]) &&
@@ -444,7 +446,7 @@ namespace Torvoza.Eip
 
                     });                  
                     //添加客户简称
-                    dtSource.AsEnumerable().ToList().ForEach(r =>
+                    dtSource.Select().ToList().ForEach(r =>
                     {
                         DataRow drc = dtCustomer.AsEnumerable().Where(dr =>
                             ConvertService.ConvertToString(dr["Customer_ID"]).Trim().Equals(ConvertService.ConvertToString(r["Customer_ID"]).Trim(),StringComparison.CurrentCultureIgnoreCase)

@@ -316,16 +316,16 @@ namespace Torvoza.Eip
                     if (bError)
                         continue;
 
+                    DataRow[] rows = dtSize.Select(string.Format(" Size_Class='{0}' AND Size = '{1}'", dr["尺码类别"].ToString().Replace("'", "''"), dr["尺码"].ToString().Replace("'", "''")));
                     //首先追加模式,就进行数据存在性验证(覆盖模式无此验证)
                     if (importType == 0)
                     {
-                        DataRow[] sizeRows = dtSize.Select(string.Format(" Size_Class='{0}' AND Size = '{1}'", dr["尺码类别"].ToString().Replace("'", "''"), dr["尺码"].ToString().Replace("'", "''")));
                         if (dtSource.Select().Where(r =>
                                 ConvertService.ConvertToString(r["Customer_ID"]) == ConvertService.ConvertToString(dr["店铺编号"]) &&
                                 ConvertService.ConvertToString(r["Brand"]) == ConvertService.ConvertToString(dr["品牌"]) &&
                                 ConvertService.ConvertToString(r["Category"]) == ConvertService.ConvertToString(dr["类别"]) &&
                                 ConvertService.ConvertToString(r["Size_Class"]) == ConvertService.ConvertToString(dr["尺码类别"]) &&
-                                sizeRows.Length > 0 && ConvertService.ConvertToString(r[ConvertService.ConvertToString(sizeRows[0]["FieldName"])]) == ConvertService.ConvertToString(dr["数量"])
+                                rows.Length > 0 && ConvertService.ConvertToString(r[ConvertService.ConvertToString(rows[0]["FieldName"])]) == ConvertService.ConvertToString(dr["数量"])
                             ).Count() > 0)
                         {
                             AddErrorRow(dtError, dr, "该分货规则已存在");
@@ -389,7 +389,6 @@ namespace Torvoza.Eip
                         }
 
                         string column = string.Empty;
-                        DataRow[] rows = dtSize.Select(string.Format(" Size_Class='{0}' AND Size = '{1}'", dr["尺码类别"].ToString().Replace("'", "''"), dr["尺码"].ToString().Replace("'", "''")));
                         
                         if(rows!=null && rows.Count() > 0)
                         {                            

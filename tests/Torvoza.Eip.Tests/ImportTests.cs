@@ -60,6 +60,7 @@ namespace Torvoza.Eip.Tests
                 new[] { "C003", "TV", "T恤", "上衣", "L", "6" },
                 new[] { "C001", "TV", "T恤", "上衣", "L", "7" },
                 new[] { "C002", "TZ", "裤子", "裤码", "28", "3" },
+                new[] { "C002", "TZ", "裤子", "裤码", "29", "4" },
                 new[] { "", "TV", "T恤", "上衣", "L", "7" },
                 new[] { "C003", "TV", "T恤", "童装", "M", "1" },
                 new[] { "C003", "TV", "鞋", "上衣", "M", "1" },
@@ -78,7 +79,7 @@ namespace Torvoza.Eip.Tests
 
             Assert.Equal(new[] { "导入", "导入错误信息", "导入成功！\r\n" }, Import(file, deleted: 0));
 
-            Assert.Equal("C002 上海南京路店 3 0 2 0; C003 广州天河店  5 6 ; C001 北京西单店   7 ", Grid("Customer_ID CustomerAbbrev S1 S2 S3 S4"));
+            Assert.Equal("C002 上海南京路店 3 4 2 0; C003 广州天河店  5 6 ; C001 北京西单店   7 ", Grid("Customer_ID CustomerAbbrev S1 S2 S3 S4"));
             Assert.Equal(new[] { "该分货规则已存在", "店铺编号不能为空", "尺码类别不存在", "类别不存在", "品牌不存在", "尺码不存在" },
                 errors.Rows.Cast<DataRow>().Select(r => r["错误信息"]));
             Assert.Equal("导入", Sql("SELECT \"Operation\" FROM operatelog").Rows[0][0]);

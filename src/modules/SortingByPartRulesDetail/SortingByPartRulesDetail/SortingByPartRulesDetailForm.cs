@@ -64,7 +64,7 @@ namespace Torvoza.Eip
             );
             _BarManager.GetBarItem(ToolbarItems.Save).ItemClick += new ItemClickEventHandler(ToolbarSave_Click);
             _BarManager.GetBarItem(ToolbarItems.Cancel).ItemClick += new ItemClickEventHandler(ToolbarCancel_Click);
-            _BarManager.GetBarItem(ToolbarItems.Edit).ItemClick += new ItemClickEventHandler(ToolbarNew_Click);
+            _BarManager.GetBarItem(ToolbarItems.Edit).ItemClick += new ItemClickEventHandler(ToolbarEdit_Click);
 
             _BarManager.GetBarItem(ToolbarItems.Edit).Caption = LanguageManager.GetLanguage("", "Eidt", "编辑(&E)");
 
@@ -557,11 +557,11 @@ namespace Torvoza.Eip
         }
 
         /// <summary>
-        /// 工具栏新增点击事件
+        /// 工具栏编辑点击事件
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ToolbarNew_Click(object sender, ItemClickEventArgs e)
+        private void ToolbarEdit_Click(object sender, ItemClickEventArgs e)
         {
             CurrentEditStatus = EditStatus.Edited;
             SetControlStatus(CurrentEditStatus);
@@ -605,39 +605,39 @@ namespace Torvoza.Eip
             GridColumn gridColumn = null;
 
             gridColumn = gvSortingByPartRulesDetail.Columns.ColumnByFieldName("Category");
-            DevExpress.XtraEditors.Repository.RepositoryItemComboBox ricb = new DevExpress.XtraEditors.Repository.RepositoryItemComboBox();
-            ricb.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            gridColumn.ColumnEdit = ricb;
+            DevExpress.XtraEditors.Repository.RepositoryItemComboBox ricbCategory = new DevExpress.XtraEditors.Repository.RepositoryItemComboBox();
+            ricbCategory.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            gridColumn.ColumnEdit = ricbCategory;
 
             gvSortingByPartRulesDetail.OptionsCustomization.AllowSort = false;
-            ricb.SelectedValueChanged += new EventHandler(ricb_SelectedValueChanged);
+            ricbCategory.SelectedValueChanged += new EventHandler(ricb_SelectedValueChanged);
 
-            this.gvSortingByPartRulesDetail.Columns["Category"].ColumnEdit = ricb;
+            this.gvSortingByPartRulesDetail.Columns["Category"].ColumnEdit = ricbCategory;
             dtCategory = Generic.GetTableData("Dictcategory");
             if (dtCategory != null)
             {
-                foreach (DataRow drB in dtCategory.Rows)
+                foreach (DataRow drCategory in dtCategory.Rows)
                 {
-                    ricb.Items.Add(drB["Category"]);
+                    ricbCategory.Items.Add(drCategory["Category"]);
                 }
             }
 
 
             gridColumn = gvSortingByPartRulesDetail.Columns.ColumnByFieldName("Brand");
-            DevExpress.XtraEditors.Repository.RepositoryItemComboBox ricb3 = new DevExpress.XtraEditors.Repository.RepositoryItemComboBox();
-            ricb3.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            gridColumn.ColumnEdit = ricb3;
+            DevExpress.XtraEditors.Repository.RepositoryItemComboBox ricbBrand = new DevExpress.XtraEditors.Repository.RepositoryItemComboBox();
+            ricbBrand.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            gridColumn.ColumnEdit = ricbBrand;
 
             gvSortingByPartRulesDetail.OptionsCustomization.AllowSort = false;
-            ricb3.SelectedValueChanged += new EventHandler(ricb_SelectedValueChanged);
+            ricbBrand.SelectedValueChanged += new EventHandler(ricb_SelectedValueChanged);
 
-            this.gvSortingByPartRulesDetail.Columns["Brand"].ColumnEdit = ricb3;
+            this.gvSortingByPartRulesDetail.Columns["Brand"].ColumnEdit = ricbBrand;
             dtBrand = Generic.GetTableData("DictBrand");
             if (dtBrand != null)
             {
-                foreach (DataRow drCl in dtBrand.Rows)
+                foreach (DataRow drBrand in dtBrand.Rows)
                 {
-                    ricb3.Items.Add(drCl["Brand"]);
+                    ricbBrand.Items.Add(drBrand["Brand"]);
                 }
             }
 

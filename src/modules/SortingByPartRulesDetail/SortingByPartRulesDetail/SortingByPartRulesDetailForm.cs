@@ -164,8 +164,6 @@ namespace Torvoza.Eip
 
                 fs.Write(data, 0, data.Length);
                 fs.Flush();
-
-                data = null;
             }
 
             BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "竖排导出", "", "");
@@ -205,7 +203,6 @@ namespace Torvoza.Eip
             string formatString = formImport.FormatString;
             int importType = formImport.ImportType;
 
-            Hashtable htPackageBoxCount = new Hashtable();
             FormWaiting formWaiting = new FormWaiting();
             formWaiting.Show();
             System.Windows.Forms.Application.DoEvents();
@@ -395,7 +392,7 @@ namespace Torvoza.Eip
                             column = rows[0]["FieldName"].ToString();
                             if (drNew.RowState == DataRowState.Detached) //新规则行有了尺码才加入
                                 dtImport.Rows.Add(drNew);
-                            drNew[ConvertService.ConvertToString(column)] = ConvertService.ConvertToString(dr["数量"]);
+                            drNew[column] = ConvertService.ConvertToString(dr["数量"]);
                         }
                         else
                         {
@@ -667,12 +664,8 @@ namespace Torvoza.Eip
             string fieldName = "";
             for (int i = 1; i <= MaxSizeCount; i++)
             {
-                DataColumn dc = tableSizeClazz.Columns.Add("S" + i.ToString(), typeof(string));
-                fieldName = fieldName + "+S" + i.ToString();
+                tableSizeClazz.Columns.Add("S" + i.ToString(), typeof(string));
             }
-
-           
-            string fieldValue = "";
 
             DataRow drNewClazz = null;
             foreach (DataRow dr in dtSize.Rows)
@@ -808,7 +801,6 @@ namespace Torvoza.Eip
                     {
                         for (int i = 0; i < MaxSizeCount; i++)
                         {
-                            SizeClassValue[i] = "";
                             SizeClassValue[i] = ConvertService.ConvertToString(dr["S" + (i + 1).ToString()]);
                         }
 
@@ -834,7 +826,7 @@ namespace Torvoza.Eip
 
             if (retVal != -1)
             {
-                BusinessCommon.ShowMessage(LanguageManager.GetLanguage("", "", "店铺编号、品牌、类别、尺码类别存在重复行" + ConvertService.ConvertToInt(retVal + 1) + "，请检查！"), "");
+                BusinessCommon.ShowMessage(LanguageManager.GetLanguage("", "", "店铺编号、品牌、类别、尺码类别存在重复行" + (retVal + 1) + "，请检查！"), "");
                 e.Valid = false;
                 e.ErrorText = "店铺编号、品牌、类别、尺码类别存在重复行，请检查！";
                 return;

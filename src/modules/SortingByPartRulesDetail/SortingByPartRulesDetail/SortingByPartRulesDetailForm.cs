@@ -5,7 +5,6 @@ using Torvoza.Core;
 using System;
 using System.Linq;
 using System.Drawing;
-using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
